@@ -1,0 +1,195 @@
+using UnityEngine;
+using System.Collections;
+/// <summary>
+/// A patrolling enemy that flames at the player when seen ahead. On death it can pay coins or end
+/// the boss fight.
+/// </summary>
+public class Enemy2AI : MonoBehaviour {
+public bool isBoss;
+public bool isSpecial;
+public Transform[] patrolWayPoints;
+public int lifepoint = 10;
+public int specialCoins = 150;
+public GameObject particle;
+public Renderer rend;
+public Renderer rendPortellone;
+public AudioClip audio_damage;
+public AudioClip audio_explosion;
+public AudioClip audio_flame;
+private AudioSource audiosource;
+public GameObject fire;
+
+ protected GameObject particleClone; //ONLY SET IF PARTICLE ISN'T NULL
+
+        protected UnityEngine.NavMeshAgent agent; //NAVMESH AGENT
+        private bool inseguimento; //IN CHASE STATE
+        private int next; //NEXT PATHFIND WAYPOINT
+
+        protected Animator m_Animator;//animator
+		private LevelController levelcontroller;
+		private bool isfiring;
+
+		void Start () {
+agent = GetComponent<NavMeshAgent>();
+// With no waypoints the agent gets no destination and stays where it is.
+if (patrolWayPoints.Length > 0)
+{
+agent.destination = patrolWayPoints[next].position;
+}
+audiosource = Camera.main.transform.GetComponent<AudioSource>();
+m_Animator = GetComponent<Animator>();
+levelcontroller = FindObjectOfType<LevelController>();
+		}
+
+		void Update (){
+		// A new waypoint is picked only once the path is computed and the agent is within
+		// stoppingDistance.
+		if (patrolWayPoints.Length > 0 && !inseguimento && AgentDone())
+   {
+    // Wraps from last to first: with 3 waypoints the order is 0, 1, 2, 0, 1 and so on.
+    if (next == patrolWayPoints.Length-1) //set to loop on the last->first waypoint
+    {
+     next = 0;
+    }
+    else
+    {
+     next ++;
+    }
+    agent.destination = patrolWayPoints[next].position;
+   }
+		}
+
+		public IEnumerator clearFire(int delay)
+		{
+		yield return new WaitForSeconds(delay);
+		FireOff();
+		}
+
+		public void FireOn(){
+		// isfiring blocks retriggering until clearFire turns the flame off 3 seconds later.
+		isfiring = true;
+		fire.SetActive(true);
+		audiosource.PlayOneShot(audio_flame);
+		StartCoroutine(clearFire(3));
+		}
+		public void FireOff(){
+		fire.SetActive(false);
+		isfiring= false;
+		}
+
+        void OnTriggerStay(Collider collider)
+        {
+        if (collider.gameObject.name.Equals("ThirdPersonController"))
+        {
+var dir = collider.transform.position - transform.position;
+           var angle = Vector3.Angle(dir, transform.forward);
+// It fires only within 40 degrees of its facing, and only if the ray from one unit above the pivot
+// hits the player first.
+if (angle < 40) { //Check if our target is roughly in frnt of 
+RaycastHit hit;
+ if (Physics.Raycast(transform.position + transform.up, dir.normalized, out hit, 100)){
+ if ( hit.collider.gameObject.name.Equals("ThirdPersonController"))
+ {
+  if(!isfiring)
+   {
+    FireOn();
+   }
+ }
+ }
+}
+}
+}
+void OnCollisionStay(Collision collision)
+  {
+    if (collision.collider.gameObject.name.Equals("ThirdPersonController"))
+    {
+    // Repeats every physics step while touching, on top of the 3 seconds taken in
+    // OnCollisionEnter.
+    levelcontroller.removeSeconds(3);
+    }
+}
+
+void destroyThis(){
+audiosource.PlayOneShot(audio_explosion);
+
+        if (particle != null)
+        {
+           particleClone = (GameObject)Instantiate(particle, transform.position, new Quaternion());
+            Destroy(particleClone,8);
+        } 
+gameObject.SetActive(false);
+levelcontroller.destroyEnemy();
+// The flags are independent, so one enemy can both pay specialCoins and win the boss fight.
+if (isSpecial)
+{
+levelcontroller.addCoins(specialCoins);
+}
+if (isBoss)
+{
+levelcontroller.winBoss();
+}
+}
+
+void OnCollisionEnter(Collision collision) {
+    if (collision.collider.gameObject.name.Equals("ThirdPersonController"))
+    {
+levelcontroller.removeSeconds(3);
+    }
+        if (collision.collider.gameObject.name.Equals("bulletPistolaPiccola(Clone)"))
+        {
+		lifepoint = lifepoint-GlobalData.DANNO_PISTOLA_PICCOLA;
+			if (lifepoint <= 0)
+			{
+			destroyThis();
+			}
+			else
+			{
+             audiosource.PlayOneShot(audio_damage);
+			}
+			
+			// A non-boss turns red below 5 lifepoints and a boss below 20. The tint is applied
+			// even after destroyThis.
+			if (lifepoint < 5 && !isBoss)
+			{
+             rend.material.color = Color.red;
+             rendPortellone.material.color = Color.red;
+			}	
+	
+			if (lifepoint < 20 && isBoss)
+			{
+             rend.material.color = Color.red;
+             rendPortellone.material.color = Color.red;
+			}
+
+        }
+        if (collision.collider.gameObject.name.Equals("bulletPistolaGrande(Clone)"))
+        {
+lifepoint = lifepoint-GlobalData.DANNO_PISTOLA_GRANDE;
+			if (lifepoint <= 0)
+			{
+			destroyThis();
+			}
+			else
+			{
+             audiosource.PlayOneShot(audio_damage);
+			}
+			
+			if (lifepoint < 5)
+			{
+             rend.material.color = Color.red;
+		}	}
+
+  }
+
+protected bool AgentDone() //sees if has reached patrol point
+        {
+            // Checking pathPending keeps the enemy from moving on using remainingDistance before
+            // the new path exists.
+            return !agent.pathPending && AgentStopping();
+        }
+        protected bool AgentStopping() //sees if has reached patrol point
+        {
+            return agent.remainingDistance <= agent.stoppingDistance;
+        }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SocialPlatforms;
+
+
+using UnityEngine;
+
+public class Runner : MonoBehaviour
+{
+
+	public void footstep()
+	{
+	}	
+}
