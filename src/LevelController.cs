@@ -823,7 +823,7 @@ public class LevelController : MonoBehaviour
 
 	public void loadNextLevel(){
 		joystick.SetActive (true);
-		GlobalData.level_to_load = "" + GlobalData.nextlevel;
+		GlobalData.level_to_load = "" + nextlevel;
 		Application.LoadLevel ("loading");
 	}
 }
