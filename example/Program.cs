@@ -67,7 +67,7 @@ public static class Player
     static string Press(string name)
     {
         Input.Press(name);
-        Engine.Frame();
+        Step();
         return "";
     }
 
@@ -79,8 +79,15 @@ public static class Player
         if (button == null) return buttons.Count == 0 ? "no button " + name + "\n" : "button " + name + " is not shown\n";
         if (!button.interactable) return "button " + name + " is not interactable\n";
         button.onClick.Invoke();
-        Engine.Frame();
+        Step();
         return "";
+    }
+
+    /// <summary>The frame that takes the input, and one more so that a scene it opens has started.</summary>
+    static void Step()
+    {
+        Engine.Frame();
+        Engine.Frame();
     }
 
     public static string Show()
