@@ -16,10 +16,18 @@ public static class Scenes
         Engine.AddScene("levels", LevelsScreen);
         Engine.AddScene("loading", Loading);
         for (int n = 1; n <= 6; n++) { int level = n; Engine.AddScene("" + n, () => Level(level)); }
-        Engine.AddScene("7", Final);
+        Engine.AddScene("7", () =>
+        {
+            var final = Obj("FinalLevelController").AddComponent<FinalLevelController>();
+            PlayOrCredits("The end", final.loadlevel1, final.loadCredits);
+        });
         Engine.AddScene("help", () => Pages(Obj("HelpController").AddComponent<HelpController>()));
         Engine.AddScene("helptoplay", () => Pages(Obj("HelptoplayController").AddComponent<HelptoplayController>()));
-        Engine.AddScene("intro", Intro);
+        Engine.AddScene("intro", () =>
+        {
+            var intro = Obj("IntroController").AddComponent<IntroController>();
+            PlayOrCredits("The story begins", intro.loadlevel1, intro.loadCredits);
+        });
         Engine.AddScene("credits", Credits);
         Engine.AddScene("settings", Settings);
         Engine.AddScene("shop", Shop);
@@ -145,24 +153,14 @@ public static class Scenes
         else { var h = (HelptoplayController)controller; h.pagine = pages; h.audioclip = clip; }
     }
 
-    static void Intro()
+    /// <summary>Intro and final screen: a text, then play level 1 or see the credits.</summary>
+    static void PlayOrCredits(string text, Action play, Action credits)
     {
         MainCamera();
-        var intro = Obj("IntroController").AddComponent<IntroController>();
         var canvas = Obj("canvas");
-        Txt("story", canvas, "The story begins");
-        Btn("play", canvas, intro.loadlevel1);
-        Btn("credits", canvas, intro.loadCredits);
-    }
-
-    static void Final()
-    {
-        MainCamera();
-        var final = Obj("FinalLevelController").AddComponent<FinalLevelController>();
-        var canvas = Obj("canvas");
-        Txt("finale", canvas, "The end");
-        Btn("play", canvas, final.loadlevel1);
-        Btn("credits", canvas, final.loadCredits);
+        Txt("story", canvas, text);
+        Btn("play", canvas, play);
+        Btn("credits", canvas, credits);
     }
 
     static void Credits()

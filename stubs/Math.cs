@@ -36,7 +36,6 @@ namespace UnityEngine
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         /// <summary>Angle in degrees between two directions.</summary>
@@ -107,7 +106,7 @@ namespace UnityEngine
             return new Quaternion(-n.x, -n.y, -n.z, n.w);
         }
 
-        public static Quaternion AngleAxis(float degrees, Vector3 axis)
+        internal static Quaternion AngleAxis(float degrees, Vector3 axis)
         {
             double h = degrees * Math.PI / 360.0;
             var a = axis.normalized * (float)Math.Sin(h);

@@ -44,7 +44,6 @@ namespace UnityEngine
         public void SetWidth(float start, float end) => widths = new[] { start, end };
         public void SetColors(Color start, Color end) => colors = new[] { start, end };
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points[index];
     }
 
     public sealed class Animator : Behaviour
@@ -56,7 +55,7 @@ namespace UnityEngine
         /// <summary>No root motion in the stand-in: the animation moves nothing itself.</summary>
         public Vector3 deltaPosition => Vector3.zero;
         public Quaternion rootRotation => transform.rotation;
-        public string lastTrigger { get; private set; }
+        string lastTrigger;
 
         /// <summary>Scene data: the clip that a trigger starts calls this method on the animator's
         /// object, time seconds later, as its animation event would.</summary>
@@ -69,7 +68,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
 
         internal static void DeliverEvents()
         {

@@ -118,12 +118,11 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
 
-        /// <summary>A force applied over one fixed step.</summary>
-        public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedStep;
+        /// <summary>A force applied over one fixed step, to a body of unit mass.</summary>
+        public void AddForce(Vector3 force) => velocity += force * Time.fixedStep;
     }
 
     public sealed class Collision
@@ -212,7 +211,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60;
+        const float fieldOfView = 60;
 
         /// <summary>The active camera tagged MainCamera.</summary>
         public static Camera main =>

@@ -19,9 +19,9 @@ public class SurvivalTests : GameTest
         Assert.Equal(0, Count("bollanemicosurvival(Clone)"));
         var enemy = Find("nemico1(Clone)") ?? Find("nemico2(Clone)");
         var player = Find("ThirdPersonController").transform.position;
-        float before = Vector3.Distance(enemy.transform.position, player);
+        float before = (enemy.transform.position - player).magnitude;
         Do("wait 1");
-        Assert.True(Vector3.Distance(enemy.transform.position, player) < before - 1);
+        Assert.True((enemy.transform.position - player).magnitude < before - 1);
         Do("wait 2.5");
         Assert.Equal(1, Count("bollanemicosurvival(Clone)"));
     }
