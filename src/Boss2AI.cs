@@ -145,6 +145,7 @@ lifepoint = lifepoint-GlobalData.DANNO_PISTOLA_GRANDE;
 			if (lifepoint < 20)
 			{
              rend.material.color = Color.red;
+             rendPortellone.material.color = Color.red;
 		}	}
 
   }

@@ -174,9 +174,10 @@ lifepoint = lifepoint-GlobalData.DANNO_PISTOLA_GRANDE;
              audiosource.PlayOneShot(audio_damage);
 			}
 			
-			if (lifepoint < 5)
+			if (lifepoint < 5 && !isBoss || lifepoint < 20 && isBoss)
 			{
              rend.material.color = Color.red;
+             rendPortellone.material.color = Color.red;
 		}	}
 
   }

@@ -141,8 +141,9 @@ public class Enemy2AITargetSurvival : MonoBehaviour {
 				audiosource.PlayOneShot(audio_damage);
 			}
 			
-			if(lifepoint < 5){
+			if(lifepoint < 5 && !isBoss || lifepoint < 20 && isBoss){
 				rend.material.color = Color.red;
+				rendPortellone.material.color = Color.red;
 			}
 		}
 		

@@ -52,7 +52,7 @@ public class EnemyAI : MonoBehaviour {
 			if(isActiveAndEnabled) agent.destination = patrolWayPoints[next].position;
 		}
 
-		if(isSpecial){
+		if(isSpecial && lifepoint >= 5){
 			rend.material.color = Color.yellow;
 		}
 	}

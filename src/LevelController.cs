@@ -59,6 +59,7 @@ public class LevelController : MonoBehaviour
 	public  bool isAim;
 
 	private bool shieldpresent=false;
+	private IEnumerator clearMessageRoutine;
 	private bool seen_follow_the_rabbit=false;
 	private bool seen_shield_on;
 	private bool seen_shield_off;
@@ -198,27 +199,27 @@ public class LevelController : MonoBehaviour
 
 	public void addCoins (int coinsToAdd)
 	{
-		StopCoroutine (clearMessage (5));
+		if (clearMessageRoutine != null) StopCoroutine (clearMessageRoutine);
 		GlobalData.CREDITI += coinsToAdd;
 		message.text = "+" + coinsToAdd + " coins !!!";
-		StartCoroutine (clearMessage (5));
+		StartCoroutine (clearMessageRoutine = clearMessage (5));
 	}
 
 	public void addHats(int cappelli)
 	{
-		StopCoroutine (clearMessage (5));
+		if (clearMessageRoutine != null) StopCoroutine (clearMessageRoutine);
 		GlobalData.quantita[GlobalData.POWERUP_CAPPELLO] += cappelli;
 		refresh ();
 		message.text = "+" + cappelli + " hat !!!";
-		StartCoroutine (clearMessage (5));
+		StartCoroutine (clearMessageRoutine = clearMessage (5));
 	}
 
 	public void addSeconds (int secondi)
 	{
-		StopCoroutine (clearMessage (5));
+		if (clearMessageRoutine != null) StopCoroutine (clearMessageRoutine);
 		timeLeft += secondi;
 		message.text = "+" + secondi + " seconds !!!";
-		StartCoroutine (clearMessage (5));
+		StartCoroutine (clearMessageRoutine = clearMessage (5));
 	}
 
 	public void followRabbit()
@@ -264,15 +265,15 @@ public class LevelController : MonoBehaviour
 		shieldpresent = true;
 		float endTime = Time.time + waitTime;
 		while (Time.time < endTime) {
-			playerRender.material.color = new Color (153, 153, 00, 0.1f);
+			playerRender.material.color = new Color (153/255f, 153/255f, 00, 0.1f);
 			yield return new WaitForSeconds (.05f);
-			playerRender.material.color = new Color (200, 200, 200, 0.1f);
+			playerRender.material.color = new Color (200/255f, 200/255f, 200/255f, 0.1f);
 			yield return new WaitForSeconds (.05f);
-			playerRender.material.color = new Color (100, 100, 100, 0.1f);
+			playerRender.material.color = new Color (100/255f, 100/255f, 100/255f, 0.1f);
 			yield return new WaitForSeconds (.05f);
-			playerRender.material.color = new Color (200, 200, 200, 0.1f);
+			playerRender.material.color = new Color (200/255f, 200/255f, 200/255f, 0.1f);
 			yield return new WaitForSeconds (.05f);
-			playerRender.material.color = new Color (152, 153, 00, 0.1f);
+			playerRender.material.color = new Color (152/255f, 153/255f, 00, 0.1f);
 			yield return new WaitForSeconds (.05f);
 		}
 		if (!seen_shield_off) {

@@ -16,7 +16,7 @@ public class Marquee : MonoBehaviour {
 			messageRect.height = size.y;
 		}
 
-		messageRect.x += Time.deltaTime * scrollSpeed;
+		if (Event.current.type == EventType.Repaint) messageRect.x += Time.deltaTime * scrollSpeed;
 		if (messageRect.x > Screen.width) {
 			messageRect.x = -messageRect.width;
 		}

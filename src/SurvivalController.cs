@@ -140,7 +140,7 @@ public class SurvivalController : MonoBehaviour
 
         secondi.text = ((int)timePassed).ToString();
 
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !endgame)
         {
             pauseOn();
         }

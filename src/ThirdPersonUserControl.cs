@@ -137,7 +137,7 @@ public class ThirdPersonUserControl : MonoBehaviour
         float v = CrossPlatformInputManager.GetAxis("Vertical");
 
         //se mi move smetto di sparare in Aim
-        if (h > 0 || v > 0)
+        if (h != 0 || v != 0)
         {
             if (isAim)
             {

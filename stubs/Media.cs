@@ -151,6 +151,15 @@ namespace UnityEngine
             drawn.Add((Engine.current?.name ?? "", position, text));
     }
 
+    public enum EventType { Repaint }
+
+    /// <summary>The GUI event being handled: the stand-in calls OnGUI once a frame, to repaint.</summary>
+    public sealed class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type => EventType.Repaint;
+    }
+
     public class CanvasGroup : MonoBehaviour { }
 
     public sealed class Sprite : Object

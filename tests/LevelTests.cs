@@ -131,6 +131,8 @@ public class LevelTests : GameTest
         Do("wait 0.1", "tap flamer", "wait 1");
         Assert.True(line.enabled);
         Assert.Equal(9, flamer.lifepoint);
+        Do("axis -1 0", "wait 0.1", "axis 0 0");
+        Assert.False(line.enabled);
         Do("click next", "click next", "tap flamer", "wait 1");
         Assert.Equal(5, flamer.lifepoint);
         Assert.Equal(2, GlobalData.quantita[GlobalData.POWERUP_PISTOLA2]);

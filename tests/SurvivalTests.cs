@@ -84,6 +84,8 @@ public class SurvivalTests : GameTest
         Assert.Equal("your score 4", TextOf("score"));
         Assert.Equal(4, Saved(GlobalData.SAVE_RECORD));
         Assert.Contains("fail", Sounds());
+        Do("key escape");
+        Assert.Null(Find("interfaccia_pausa"));
         Do("click menu");
         Assert.Equal("menu", Scene);
     }
