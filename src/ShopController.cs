@@ -7,15 +7,15 @@ using UnityEngine.UI;
 /// </summary>
 public class ShopController : MonoBehaviour
 {
-	public UnityEngine.UI.Text quantitascudi;
+	public Text quantitascudi;
 
-	public UnityEngine.UI.Text quantitapistola2;
+	public Text quantitapistola2;
 
-	public UnityEngine.UI.Text quantitafucile;
+	public Text quantitafucile;
 
-	public UnityEngine.UI.Text quantitamitragliatrice;
+	public Text quantitamitragliatrice;
 
-	public UnityEngine.UI.Text crediti;
+	public Text crediti;
 
 	public GameObject interfaccia_gioco;
 
@@ -30,9 +30,9 @@ public class ShopController : MonoBehaviour
 	private void Start()
 	{
 		// refresh only reads GlobalData, so it can run before the audio source is looked up.
-		this.refresh();
-		this.audiosource = Camera.main.transform.GetComponent<AudioSource>();
-		this.showShop();
+		refresh();
+		audiosource = Camera.main.transform.GetComponent<AudioSource>();
+		showShop();
 	}
 
 	/// <summary>
@@ -41,11 +41,11 @@ public class ShopController : MonoBehaviour
 	/// </summary>
 	public void refresh()
 	{
-		this.quantitascudi.text = string.Empty + GlobalData.quantita[GlobalData.POWERUP_SCUDO];
-		this.quantitapistola2.text = string.Empty + GlobalData.quantita[GlobalData.POWERUP_PISTOLA2];
-		this.quantitafucile.text = string.Empty + GlobalData.quantita[GlobalData.POWERUP_FUCILE];
-		this.quantitamitragliatrice.text = string.Empty + GlobalData.quantita[GlobalData.POWERUP_MITRAGLIATRICE];
-		this.crediti.text = "Credits " + GlobalData.CREDITI;
+		quantitascudi.text = "" + GlobalData.quantita[GlobalData.POWERUP_SCUDO];
+		quantitapistola2.text = "" + GlobalData.quantita[GlobalData.POWERUP_PISTOLA2];
+		quantitafucile.text = "" + GlobalData.quantita[GlobalData.POWERUP_FUCILE];
+		quantitamitragliatrice.text = "" + GlobalData.quantita[GlobalData.POWERUP_MITRAGLIATRICE];
+		crediti.text = "Credits " + GlobalData.CREDITI;
 	}
 
 	/// <summary>
@@ -66,7 +66,7 @@ public class ShopController : MonoBehaviour
 	{
 		// Save first: purchases change only GlobalData, and this is the only place they reach
 		// PlayerPrefs.
-		this.savePrefs();
+		savePrefs();
 		Application.LoadLevel("menu");
 	}
 
@@ -79,17 +79,17 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_CAPPELLO])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_CAPPELLO];
-			GlobalData.quantita[GlobalData.POWERUP_CAPPELLO] = GlobalData.quantita[GlobalData.POWERUP_CAPPELLO] + 1;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_CAPPELLO]++;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -97,17 +97,17 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_SCUDO])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_SCUDO];
-			GlobalData.quantita[GlobalData.POWERUP_SCUDO] = GlobalData.quantita[GlobalData.POWERUP_SCUDO] + 1;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_SCUDO]++;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -115,18 +115,18 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_PISTOLA])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_PISTOLA];
 			// Ammo packs add 30 per purchase, while shields and hats add 1.
-			GlobalData.quantita[GlobalData.POWERUP_PISTOLA] = GlobalData.quantita[GlobalData.POWERUP_PISTOLA] + 30;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_PISTOLA] += 30;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -134,17 +134,17 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_PISTOLA2])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_PISTOLA2];
-			GlobalData.quantita[GlobalData.POWERUP_PISTOLA2] = GlobalData.quantita[GlobalData.POWERUP_PISTOLA2] + 30;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_PISTOLA2] += 30;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -152,17 +152,17 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_FUCILE])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_FUCILE];
-			GlobalData.quantita[GlobalData.POWERUP_FUCILE] = GlobalData.quantita[GlobalData.POWERUP_FUCILE] + 30;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_FUCILE] += 30;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -170,17 +170,17 @@ public class ShopController : MonoBehaviour
 	{
 		if (GlobalData.CREDITI >= GlobalData.costo[GlobalData.POWERUP_MITRAGLIATRICE])
 		{
-			if (this.audiosource != null && this.audio_coin != null)
+			if (audiosource != null && audio_coin != null)
 			{
-				this.audiosource.PlayOneShot(this.audio_coin);
+				audiosource.PlayOneShot(audio_coin);
 			}
 			GlobalData.CREDITI -= GlobalData.costo[GlobalData.POWERUP_MITRAGLIATRICE];
-			GlobalData.quantita[GlobalData.POWERUP_MITRAGLIATRICE] = GlobalData.quantita[GlobalData.POWERUP_MITRAGLIATRICE] + 30;
-			this.refresh();
+			GlobalData.quantita[GlobalData.POWERUP_MITRAGLIATRICE] += 30;
+			refresh();
 		}
-		else if (this.audiosource != null && this.audio_buzzer != null)
+		else if (audiosource != null && audio_buzzer != null)
 		{
-			this.audiosource.PlayOneShot(this.audio_buzzer);
+			audiosource.PlayOneShot(audio_buzzer);
 		}
 	}
 
@@ -189,13 +189,13 @@ public class ShopController : MonoBehaviour
 		// The first call shows the help panel and sets the flag, so later calls show the shop.
 		if (GlobalData.seen_shop_intro)
 		{
-			this.interfaccia_help.SetActive(false);
-			this.interfaccia_gioco.SetActive(true);
+			interfaccia_help.SetActive(false);
+			interfaccia_gioco.SetActive(true);
 		}
 		else
 		{
-			this.interfaccia_help.SetActive(true);
-			this.interfaccia_gioco.SetActive(false);
+			interfaccia_help.SetActive(true);
+			interfaccia_gioco.SetActive(false);
 			GlobalData.seen_shop_intro = true;
 		}
 	}

@@ -15,9 +15,9 @@ public class SplashScreenDelay : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		yield return new WaitForSeconds(this.delayTime);
-		// -1 keeps the screen awake. It is set only on the timed path, not after a tap.
-		Screen.sleepTimeout = -1;
+		yield return new WaitForSeconds(delayTime);
+		// Keeps the screen awake. It is set only on the timed path, not after a tap.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.LoadLevel("menu");
 	}
 
