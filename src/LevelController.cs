@@ -729,8 +729,8 @@ public class LevelController : MonoBehaviour
                     audiosource.PlayOneShot (audio_shoot_fucile); 
                 }
                 Vector3 a = shot.transform.position;
-                Vector3 b = new Vector3(a.x*1, a.y-0.4f, a.z*1);
-                Vector3 c = new Vector3(a.x*1, a.y+0.4f, a.z*1);
+                Vector3 b = new Vector3(a.x, a.y-0.4f, a.z);
+                Vector3 c = new Vector3(a.x, a.y+0.4f, a.z);
                 GameObject g1 = Instantiate (bulletPistolaPiccola, a, shot.transform.rotation) as GameObject;
                 GameObject g2 = Instantiate (bulletPistolaPiccola, b, shot.transform.rotation) as GameObject;
                 GameObject g3 = Instantiate (bulletPistolaPiccola, c, shot.transform.rotation) as GameObject;
@@ -768,14 +768,14 @@ public class LevelController : MonoBehaviour
                     audiosource.PlayOneShot (audio_shoot_mitragliatrice); 
                 }
                 Vector3 a = shot.transform.position;
-                Vector3 b1 = new Vector3(a.x*1, a.y-0.4f, a.z*1);//sotto
-                Vector3 c1 = new Vector3(a.x*1, a.y+0.4f, a.z*1);//sopra
+                Vector3 b1 = new Vector3(a.x, a.y-0.4f, a.z);//sotto
+                Vector3 c1 = new Vector3(a.x, a.y+0.4f, a.z);//sopra
                 Vector3 d1 = new Vector3(a.x+0.4f, a.y, a.z+0.4f);
-                Vector3 e1 = new Vector3(a.x*1+0.3f, a.y+0.3f, a.z*1+0.3f);
-                Vector3 f1 = new Vector3(a.x*1+0.3f, a.y-0.3f, a.z*1+0.3f);
-                Vector3 g1 = new Vector3(a.x*1-0.4f, a.y, a.z*1-0.4f);
-                Vector3 h1 = new Vector3(a.x*1-0.3f, a.y+0.3f, a.z*1-0.3f);//diag-vicino-sopra-1
-                Vector3 i1 = new Vector3(a.x*1-0.3f, a.y-0.3f, a.z*1-0.3f);//diag-vicino-basso-1
+                Vector3 e1 = new Vector3(a.x+0.3f, a.y+0.3f, a.z+0.3f);
+                Vector3 f1 = new Vector3(a.x+0.3f, a.y-0.3f, a.z+0.3f);
+                Vector3 g1 = new Vector3(a.x-0.4f, a.y, a.z-0.4f);
+                Vector3 h1 = new Vector3(a.x-0.3f, a.y+0.3f, a.z-0.3f);//diag-vicino-sopra-1
+                Vector3 i1 = new Vector3(a.x-0.3f, a.y-0.3f, a.z-0.3f);//diag-vicino-basso-1
                 GameObject g1a = Instantiate (bulletPistolaPiccola, a, shot.transform.rotation) as GameObject;
                 GameObject g2a = Instantiate (bulletPistolaPiccola, b1, shot.transform.rotation) as GameObject;
                 GameObject g3a = Instantiate (bulletPistolaPiccola, c1, shot.transform.rotation) as GameObject;

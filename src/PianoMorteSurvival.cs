@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class PianoMorteSurvival : MonoBehaviour {
 	
-	SurvivalController levelcontroller;
+	SurvivalController survivalcontroller;
 	
 	// Use this for initialization
 	void Start () {
-		levelcontroller = FindObjectOfType<SurvivalController>();
+		survivalcontroller = FindObjectOfType<SurvivalController>();
 	}
 	
 	void OnCollisionEnter(Collision collision) { 
 		if (collision.gameObject.name.Equals("ThirdPersonController")) { 
-			levelcontroller.falldeath();
+			survivalcontroller.falldeath();
 		}
 	}
 }

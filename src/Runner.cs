@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
 
 
-using UnityEngine;
-
 public class Runner : MonoBehaviour
 {
 

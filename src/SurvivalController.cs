@@ -335,25 +335,25 @@ public class SurvivalController : MonoBehaviour
 
 
             Vector3 pos = shot.transform.position;
-            Vector3 posSU = new Vector3((pos.x * 1F), (pos.y - 0.4F), (pos.z * 1F));
-            Vector3 posGIU = new Vector3((pos.x * 1F), (pos.y + 0.4F), (pos.z * 1F));
-            Vector3 posSIN = new Vector3((pos.x + 0.4F), (pos.y), (pos.z + 0.4F));
-            Vector3 posGIU_DX = new Vector3((pos.x * 1F + 0.3F), (pos.y + 0.3F), (pos.z * 1F + 0.3F));
-            Vector3 posSU_DX = new Vector3((pos.x * 1F + 0.3F), (pos.y - 0.3F), (pos.z * 1F + 0.3F));
-            Vector3 posSIN_DX = new Vector3((pos.x * 1F - 0.4F), (pos.y), (pos.z * 1F - 0.4F));
-            Vector3 posGIU_SIN = new Vector3((pos.x * 1F - 0.3F), (pos.y + 0.3F), (pos.z * 1F - 0.3F));
-            Vector3 posSU_SIN = new Vector3((pos.x * 1F - 0.3F), (pos.y - 0.3F), (pos.z * 1F - 0.3F));
+            Vector3 posGIU = new Vector3(pos.x, pos.y - 0.4F, pos.z);
+            Vector3 posSU = new Vector3(pos.x, pos.y + 0.4F, pos.z);
+            Vector3 posDX = new Vector3(pos.x + 0.4F, pos.y, pos.z + 0.4F);
+            Vector3 posSU_DX = new Vector3(pos.x + 0.3F, pos.y + 0.3F, pos.z + 0.3F);
+            Vector3 posGIU_DX = new Vector3(pos.x + 0.3F, pos.y - 0.3F, pos.z + 0.3F);
+            Vector3 posSIN = new Vector3(pos.x - 0.4F, pos.y, pos.z - 0.4F);
+            Vector3 posSU_SIN = new Vector3(pos.x - 0.3F, pos.y + 0.3F, pos.z - 0.3F);
+            Vector3 posGIU_SIN = new Vector3(pos.x - 0.3F, pos.y - 0.3F, pos.z - 0.3F);
 
 
             GameObject shotClone = Instantiate(bulletPistolaPiccola, pos, shot.transform.rotation) as GameObject;
-            GameObject shotClone1 = Instantiate(bulletPistolaPiccola, posSU, shot.transform.rotation) as GameObject;
-            GameObject shotClone2 = Instantiate(bulletPistolaPiccola, posGIU, shot.transform.rotation) as GameObject;
-            GameObject shotClone3 = Instantiate(bulletPistolaPiccola, posSIN, shot.transform.rotation) as GameObject;
-            GameObject shotClone4 = Instantiate(bulletPistolaPiccola, posGIU_DX, shot.transform.rotation) as GameObject;
-            GameObject shotClone5 = Instantiate(bulletPistolaPiccola, posSU_DX, shot.transform.rotation) as GameObject;
-            GameObject shotClone6 = Instantiate(bulletPistolaPiccola, posSIN_DX, shot.transform.rotation) as GameObject;
-            GameObject shotClone7 = Instantiate(bulletPistolaPiccola, posGIU_SIN, shot.transform.rotation) as GameObject;
-            GameObject shotClone8 = Instantiate(bulletPistolaPiccola, posSU_SIN, shot.transform.rotation) as GameObject;
+            GameObject shotClone1 = Instantiate(bulletPistolaPiccola, posGIU, shot.transform.rotation) as GameObject;
+            GameObject shotClone2 = Instantiate(bulletPistolaPiccola, posSU, shot.transform.rotation) as GameObject;
+            GameObject shotClone3 = Instantiate(bulletPistolaPiccola, posDX, shot.transform.rotation) as GameObject;
+            GameObject shotClone4 = Instantiate(bulletPistolaPiccola, posSU_DX, shot.transform.rotation) as GameObject;
+            GameObject shotClone5 = Instantiate(bulletPistolaPiccola, posGIU_DX, shot.transform.rotation) as GameObject;
+            GameObject shotClone6 = Instantiate(bulletPistolaPiccola, posSIN, shot.transform.rotation) as GameObject;
+            GameObject shotClone7 = Instantiate(bulletPistolaPiccola, posSU_SIN, shot.transform.rotation) as GameObject;
+            GameObject shotClone8 = Instantiate(bulletPistolaPiccola, posGIU_SIN, shot.transform.rotation) as GameObject;
 
 
             Rigidbody rb = shotClone.GetComponent<Rigidbody>();
